@@ -81,7 +81,7 @@ namespace Ixdalin.DialogManager.Api.Configuration
                 // Swagger does not show/generate model array elements used as a request parameters.
                 options.ParameterFilter<AutoRestParameterFilter>();
 
-                options.EnableAnnotations(false);
+                options.EnableAnnotations(false, false);
             });
 
             return services;

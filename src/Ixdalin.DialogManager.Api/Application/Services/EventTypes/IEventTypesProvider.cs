@@ -3,6 +3,7 @@ using Ixdalin.MessageBroker.Contracts.Payloads;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EventType = Ixdalin.DialogManager.Api.Models.EventType;
 
 namespace Ixdalin.DialogManager.Api.Application.Services.EventTypes
 {

@@ -1,0 +1,14 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+using Ixdalin.MessageBroker.Contracts.Payloads;
+
+namespace Ixdalin.MessageBroker.Contracts.Commands.KeyValues
+{
+    public interface IUpdateKeyValueCommand
+    {
+        string Key { get; }
+
+        string Value { get; }
+
+        KeyValueContext KeyValueContext { get; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+using System.Collections.Generic;
+using Ixdalin.MessageBroker.Contracts.Payloads;
+
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse.CredentialHolders
+{
+    public interface ICredentialHolderAuthorizationsResponse
+    {
+        IReadOnlyList<CredentialHolderAuthorization> CredentialHolderAuthorizations { get; }
+
+        IReadOnlyList<AuthorizationInfo> AuthorizationInfos { get; }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+using System;
+
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse.CredentialHolders
+{
+    public interface IDeleteCredentialHolderAuthorizationsRequest
+    {
+        Guid Id { get; }
+
+        string CredentialHolderId { get; }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+using System.Collections.Generic;
+using Ixdalin.MessageBroker.Contracts.Payloads;
+
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse.EventTypes
+{
+    public interface IEventTypesResponse
+    {
+        IReadOnlyList<EventType> EventTypes { get; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse
+{
+    public interface IErrorResponse
+    {
+        string ErrorMessage { get; }
+    }
+}

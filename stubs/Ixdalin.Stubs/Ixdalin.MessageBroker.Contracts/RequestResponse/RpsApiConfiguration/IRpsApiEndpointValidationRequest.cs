@@ -1,0 +1,12 @@
+// Stand-in for the maker's library Ixdalin.MessageBroker.Contracts: a message type of the bus, with the members its callers use.
+namespace Ixdalin.MessageBroker.Contracts.RequestResponse.RpsApiConfiguration
+{
+    public interface IRpsApiEndpointValidationRequest
+    {
+        string EndpointAddress { get; }
+
+        string UserName { get; }
+
+        string Password { get; }
+    }
+}
