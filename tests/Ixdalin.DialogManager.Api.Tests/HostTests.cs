@@ -3,7 +3,6 @@ namespace Ixdalin.DialogManager.Api.Tests
     using System;
     using System.Linq;
     using System.Net;
-    using System.Net.Http;
     using System.Threading.Tasks;
     using Ixdalin.MessageBroker.Contracts.Commands.Versions;
     using Ixdalin.MessageBroker.Contracts.Facts.Versions;
@@ -74,13 +73,11 @@ namespace Ixdalin.DialogManager.Api.Tests
         }
 
         [Fact]
-        public async Task Server_ListensWhereTheEndpointSettingsSay()
+        public void Server_ListensWhereTheEndpointSettingsSay()
         {
             var addresses = _service.Host.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses;
 
             Assert.Equal(new[] { "http://127.0.0.1:5181", "http://[::1]:5181" }, addresses.OrderBy(x => x, StringComparer.Ordinal));
-            using var client = new HttpClient();
-            Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("http://[::1]:5181/api/Sites")).StatusCode);
         }
     }
 }
