@@ -52,7 +52,7 @@ namespace Ixdalin.DialogManager.Api
 
             services.AddScoped<IDomainService, DomainService>();
             services.AddScoped<IEventTypesProvider, EventTypesProvider>();
-            services.AddSingleton<ICachedEventTypesProvider, CachedEventTypesProvider>();
+            services.AddScoped<ICachedEventTypesProvider, CachedEventTypesProvider>();
             services.AddScoped<IEventCategoryProvider, EventCategoryProvider>();
             services.AddScoped<IEventsTransformer, EventsTransformer>();
             services.AddScoped<IEventsProvider, EventsProvider>();

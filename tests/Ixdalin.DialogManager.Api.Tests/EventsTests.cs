@@ -4,10 +4,13 @@ namespace Ixdalin.DialogManager.Api.Tests
     using System.Linq;
     using System.Net;
     using System.Net.Http.Json;
+    using System.Security.Claims;
     using System.Threading.Tasks;
+    using Ixdalin.DialogManager.Api.Application.Services.Events;
     using Ixdalin.DialogManager.Api.Application.Services.EventTypes;
     using Ixdalin.DialogManager.Api.Models;
     using Ixdalin.MessageBroker.Contracts.Payloads;
+    using Microsoft.AspNetCore.Http;
     using Microsoft.Extensions.DependencyInjection;
     using Xunit;
     using EventType = Ixdalin.DialogManager.Api.Models.EventType;
@@ -62,6 +65,14 @@ namespace Ixdalin.DialogManager.Api.Tests
         }
 
         [Fact]
+        public async Task Query_NamesTheEventsOfEachCallersOwnDomains()
+        {
+            // Whoever asks first, each caller's events are named by the event types of its own domains.
+            Assert.Equal(new[] { "Door held open" }, await QueryAsCallerOfAsync("domain-south"));
+            Assert.Equal(new[] { "Reader offline" }, await QueryAsCallerOfAsync("domain-east"));
+        }
+
+        [Fact]
         public async Task Query_HandsOnEachFilterTrimmed()
         {
             var response = await QueryAsync(new EventFilterRequest
@@ -91,6 +102,16 @@ namespace Ixdalin.DialogManager.Api.Tests
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
             Assert.Contains(message, await response.Content.ReadAsStringAsync());
+        }
+
+        private async Task<IEnumerable<string>> QueryAsCallerOfAsync(string domainId)
+        {
+            _service.Host.Services.GetRequiredService<IHttpContextAccessor>().HttpContext =
+                new DefaultHttpContext { User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim("domain", domainId) })) };
+            using var scope = _service.Host.Services.CreateScope();
+            var response = await scope.ServiceProvider.GetRequiredService<IEventsProvider>().QueryAsync(new EventFilterRequest { Limit = 1 });
+
+            return response.Events.Select(x => x.EventType);
         }
 
         private async Task<EventQueryResponse> QueryAsync(EventFilterRequest filter)

@@ -52,7 +52,7 @@ namespace Ixdalin.DialogManager.Api.Application.Services.Events
             }
             catch (Exception e)
             {
-                _logger.LogError(e.Message, e);
+                _logger.LogError(e, e.Message);
                 throw;
             }
         }
