@@ -113,11 +113,11 @@ namespace Ixdalin.DialogManager.Api.Application.Services.CredentialHolderAuthori
                 : new CredentialHolderAuthorizationsRequest(credentialHolderId);
 
             var response = await _getRequestClient.GetResponse<ICredentialHolderAuthorizationsResponse>(request, cancellationToken);
-            IReadOnlyList<Ixdalin.MessageBroker.Contracts.Payloads.CredentialHolderAuthorization> authorization = response?.Message?.CredentialHolderAuthorizations;
+            IReadOnlyList<Ixdalin.MessageBroker.Contracts.Payloads.CredentialHolderAuthorization> authorizations = response?.Message?.CredentialHolderAuthorizations;
             IReadOnlyList<Ixdalin.MessageBroker.Contracts.Payloads.AuthorizationInfo> authorizationInfos = response?.Message?.AuthorizationInfos;
             var result = new CredentialHolderAuthorizationWithInfos
             {
-                CredentialHolderAuthorizations = authorization != null ? _mapper.Map<List<CredentialHolderAuthorization>>(authorization) : new List<CredentialHolderAuthorization>(),
+                CredentialHolderAuthorizations = authorizations != null ? _mapper.Map<List<CredentialHolderAuthorization>>(authorizations) : new List<CredentialHolderAuthorization>(),
                 AuthorizationInfos = authorizationInfos != null ? _mapper.Map<List<AuthorizationInfo>>(authorizationInfos) : new List<AuthorizationInfo>()
             };
             return result;

@@ -29,8 +29,8 @@ namespace Ixdalin.DialogManager.Api.Application.Services.Sites
                 var receivedResult = await errorResponse;
                 throw new Exception(receivedResult.Message?.ErrorMessage?.ToString());
             }
-            var securityHealthResponse = await response;
-            return _mapper.Map<SiteInfo>(securityHealthResponse.Message.SiteInfo);
+            var sitesInfoResponse = await response;
+            return _mapper.Map<SiteInfo>(sitesInfoResponse.Message.SiteInfo);
         }
 
         class SitesInfoRequest : ISitesInfoRequest
