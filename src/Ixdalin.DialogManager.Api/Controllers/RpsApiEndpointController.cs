@@ -46,7 +46,7 @@ namespace Ixdalin.DialogManager.Api.Controllers
             _logger.LogDebug("Received request for RPS-API endpoint configuration");
             var rpsApiEndpointConfig = await _service.GetAsync();
 
-            return rpsApiEndpointConfig != null ? Ok(rpsApiEndpointConfig) : (IActionResult)BadRequest();
+            return rpsApiEndpointConfig != null ? Ok(rpsApiEndpointConfig) : BadRequest();
         }
 
         /// <summary>

@@ -115,12 +115,11 @@ namespace Ixdalin.DialogManager.Api.Application.Services.CredentialHolderAuthori
             var response = await _getRequestClient.GetResponse<ICredentialHolderAuthorizationsResponse>(request, cancellationToken);
             IReadOnlyList<Ixdalin.MessageBroker.Contracts.Payloads.CredentialHolderAuthorization> authorizations = response?.Message?.CredentialHolderAuthorizations;
             IReadOnlyList<Ixdalin.MessageBroker.Contracts.Payloads.AuthorizationInfo> authorizationInfos = response?.Message?.AuthorizationInfos;
-            var result = new CredentialHolderAuthorizationWithInfos
+            return new CredentialHolderAuthorizationWithInfos
             {
                 CredentialHolderAuthorizations = authorizations != null ? _mapper.Map<List<CredentialHolderAuthorization>>(authorizations) : new List<CredentialHolderAuthorization>(),
                 AuthorizationInfos = authorizationInfos != null ? _mapper.Map<List<AuthorizationInfo>>(authorizationInfos) : new List<AuthorizationInfo>()
             };
-            return result;
         }
 
         private async Task<CredentialHolderAuthorization> DeleteAuthorizationsAsync(Guid? id, string credentialHolderId, CancellationToken cancellationToken)
@@ -142,9 +141,7 @@ namespace Ixdalin.DialogManager.Api.Application.Services.CredentialHolderAuthori
             }
 
             var rspSuccess = await updatedCredentialHolderAuthorization;
-            var result = _mapper.Map<CredentialHolderAuthorization>(rspSuccess.Message.CredentialHolderAuthorization);
-
-            return result;
+            return _mapper.Map<CredentialHolderAuthorization>(rspSuccess.Message.CredentialHolderAuthorization);
         }
 
         public async Task<DoorsAndDoorGroupsForAuthorizationsInfo> GetNumberDoorsAndDoorGroupsForAuthorizationsInfoAsync(IReadOnlyList<Guid> authorizationIds, CancellationToken cancellationToken)
