@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Mvc.ApiExplorer;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.OpenApi.Models;
+using Swashbuckle.AspNetCore.SwaggerGen;
 
 namespace Ixdalin.DialogManager.Api.Configuration
 {
@@ -16,10 +17,9 @@ namespace Ixdalin.DialogManager.Api.Configuration
         public static IServiceCollection AddSwaggerForDialogManagerApi(this IServiceCollection services,
             string authority)
         {
-            services.AddSwaggerGen(options =>
+            services.AddSwaggerGen();
+            services.AddOptions<SwaggerGenOptions>().Configure<IApiVersionDescriptionProvider>((options, provider) =>
             {
-                var provider = services.BuildServiceProvider()
-                    .GetRequiredService<IApiVersionDescriptionProvider>();
                 foreach (var description in provider.ApiVersionDescriptions)
                 {
                     options.SwaggerDoc(description.GroupName, CreateInfoForApiVersion(description));

@@ -112,7 +112,8 @@ namespace Ixdalin.DialogManager.Api.Controllers
             authorization = await _service.AddAuthorizationsAsync(authorization, cancellationToken);
 
             return CreatedAtAction(
-                nameof(Add),
+                nameof(GetById),
+                new { id = authorization.Id },
                 authorization);
         }
 

@@ -5,6 +5,7 @@ namespace Ixdalin.DialogManager.Api.Controllers
     using Application.Services.RpsApiEndpoint;
     using Ixdalin.MessageBroker.Integration.Attributes;
     using Microsoft.AspNetCore.Authorization;
+    using Microsoft.AspNetCore.Http;
     using Microsoft.AspNetCore.Mvc;
     using Microsoft.Extensions.Logging;
     using Models;
@@ -72,9 +73,10 @@ namespace Ixdalin.DialogManager.Api.Controllers
 
                 return Ok();
             }
-            catch
+            catch (Exception e)
             {
-                return BadRequest();
+                _logger.LogError(e, "Failed to update the RPS-API endpoint configuration");
+                return StatusCode(StatusCodes.Status500InternalServerError);
             }
         }
 
